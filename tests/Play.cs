@@ -57,11 +57,10 @@ static class Play
 	}
 
 	/// <summary>A trigger of the test's own, at the player.</summary>
-	public static Trigger TriggerAtPlayer (string action)
+	public static Trigger TriggerAtPlayer ()
 	{
 		Trigger trigger = new GameObject("Trigger").AddComponent<Trigger>();
 		trigger.transform.position = Position;
-		trigger.Action = action;
 		return trigger;
 	}
 

@@ -85,6 +85,10 @@ public class PlayerTests
 		Assert.Equal(20, Play.Enemy("HiddenEnemy").Health);
 		Level.Step(60, 0, -1, 1);
 		Assert.Equal(20, Play.Enemy("HiddenEnemy").Health);
+		// Out from behind the wall but to the side of the cone, it is still not hit.
+		Play.Enemy("HiddenEnemy").transform.position = Play.Position + new Vector3(-1, 0, -3);
+		Level.Step(20, 0, -1, 1);
+		Assert.Equal(20, Play.Enemy("HiddenEnemy").Health);
 
 		Level.Step(2, 0, 0, 0);
 		Assert.Equal(EPlayerState.Standing, Play.Player.State);
@@ -95,7 +99,7 @@ public class PlayerTests
 	public void HitsTakeFiveOnceIn0Point9SecondsUntilDeadAndReturnRestarts ()
 	{
 		Play.Load();
-		Play.TriggerAtPlayer("BulletHit");
+		Play.TriggerAtPlayer().Action = "BulletHit";
 		Level.Step(1, 0, 0, 0);
 		Assert.Equal(95, Play.Player.Health);
 		Level.Step(50, 0, 0, 0);
@@ -120,7 +124,8 @@ public class PlayerTests
 	public void AnAlertTriggerShowsAlertFor15Seconds ()
 	{
 		Play.Load();
-		Trigger trigger = Play.TriggerAtPlayer("AlertTrigger");
+		Trigger trigger = Play.TriggerAtPlayer();
+		trigger.Action = "AlertTrigger";
 		Level.Step(1, 0, 0, 0);
 		Assert.Contains("\"ALERT\"", Play.Printed(Engine.DrawGUI));
 		trigger.gameObject.SetActive(false);

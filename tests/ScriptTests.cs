@@ -48,7 +48,7 @@ public class ScriptTests
 		Assert.Equal(new[] { "" }, once.Got);
 
 		Play.Load();
-		Play.TriggerAtPlayer("Action").Action = new Trigger().Action;
+		Play.TriggerAtPlayer();
 		Assert.Contains("Debug.Log Action", Play.Printed(() => Level.Step(1, 0, 0, 0)));
 	}
 
