@@ -132,8 +132,8 @@ namespace UnityEngine
 			set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
 
-		public Matrix4x4 localToWorldMatrix =>
-			parent == null ? Matrix4x4.TRS(localPosition, localRotation, localScale) : parent.localToWorldMatrix * Matrix4x4.TRS(localPosition, localRotation, localScale);
+		public Matrix4x4 localToWorldMatrix => parent == null ? Local : parent.localToWorldMatrix * Local;
+		Matrix4x4 Local => Matrix4x4.TRS(localPosition, localRotation, localScale);
 		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
 		/// <summary>The descendant at a path of child names such as "a/b/c", or null.</summary>
