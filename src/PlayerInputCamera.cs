@@ -117,9 +117,9 @@ public class PlayerInputCamera : MonoBehaviour
 				{
 					//check for obstructions
 					Vector3 hitDir = pt - transform.position;
-					// Any collider on the line to the enemy, possibly the enemy's own, stops the
-					// hit.
-					if (!Physics.Raycast(transform.position, hitDir.normalized, hitDir.magnitude))
+					RaycastHit hit = new RaycastHit();
+					// Any collider on the line to the enemy but the enemy's own stops the hit.
+					if (!Physics.Raycast(new Ray(transform.position, hitDir.normalized), out hit, hitDir.magnitude) || hit.collider.gameObject == enemy)
 					{
 						// Every object tagged Enemy must carry a Player component, otherwise this
 						// throws.

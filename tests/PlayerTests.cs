@@ -73,6 +73,7 @@ public class PlayerTests
 		Level.Step(2, 0, 0, 1);
 		Assert.Equal(EPlayerState.Shooting, Play.Player.State);
 		Assert.False(gun.activeInHierarchy);
+		// The ray to the enemy meets its own collider, which doesn't stop the shot.
 		Assert.Equal(15, Play.Enemy("OpenEnemy").Health);
 		Level.Step(11, 0, 0, 1);
 		Assert.True(gun.activeInHierarchy);

@@ -9,16 +9,20 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		/// <summary>Takes the world into the space where this collider is the cube from -0.5 to 0.5.</summary>
+		internal virtual Matrix4x4 worldToBox => transform.worldToLocalMatrix;
 	}
 
 	/// <summary>The unit cube under its transform's matrix, so scale and rotation shape it.</summary>
 	public class BoxCollider : Collider { }
 
-	/// <summary>Reduced to a point: its transform's position is its centre, 1 unit above its feet.</summary>
+	/// <summary>Moves as a point: its transform's position is its centre, 1 unit above its feet. Rays
+	/// meet it as an upright box 1 wide and 2 high around that centre.</summary>
 	public class CharacterController : Collider
 	{
 		const float Skin = 0.05f;
 		public bool isGrounded;
+		internal override Matrix4x4 worldToBox => Matrix4x4.TRS(transform.position, Quaternion.identity, new Vector3(1, 2, 1)).inverse;
 
 		/// <summary>Moves the transform; a motion down onto the top of a box stops there and grounds it.</summary>
 		public void Move (Vector3 motion)
@@ -40,6 +44,7 @@ namespace UnityEngine
 	{
 		public Vector3 point, normal;
 		public float distance;
+		public Collider collider;
 	}
 
 	public static class Physics
@@ -47,17 +52,17 @@ namespace UnityEngine
 		public static bool Raycast (Vector3 origin, Vector3 direction, float maxDistance) =>
 			Raycast(new Ray(origin, direction), out _, maxDistance);
 
-		/// <summary>The nearest enabled box collider of an active object that the ray enters within
-		/// maxDistance. A ray that starts inside a box doesn't hit it; a zero direction hits nothing.</summary>
+		/// <summary>The nearest enabled collider of an active object that the ray enters within
+		/// maxDistance. A ray that starts inside a collider doesn't hit it; a zero direction hits nothing.</summary>
 		public static bool Raycast (Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit { distance = float.PositiveInfinity };
 			if (ray.direction == Vector3.zero)
 				return false;
-			foreach (BoxCollider box in Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => b.enabled))
+			foreach (Collider box in Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(b => b.enabled))
 			{
-				// In the box's local space it is the cube from -0.5 to 0.5, and distances along the ray stay the same.
-				N.Matrix4x4 w = box.transform.worldToLocalMatrix.m;
+				// In the box's space it is the cube from -0.5 to 0.5, and distances along the ray stay the same.
+				N.Matrix4x4 w = box.worldToBox.m;
 				N.Vector3 o = N.Vector3.Transform(ray.origin, w), d = N.Vector3.TransformNormal(ray.direction, w);
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				int face = 0;
@@ -81,7 +86,7 @@ namespace UnityEngine
 					continue;
 				N.Vector3 normal = default;
 				normal[face] = -Math.Sign(d[face]);
-				hit = new RaycastHit { distance = enter, point = ray.origin + ray.direction * enter, normal = N.Vector3.Normalize(N.Vector3.TransformNormal(normal, N.Matrix4x4.Transpose(w))) };
+				hit = new RaycastHit { collider = box, distance = enter, point = ray.origin + ray.direction * enter, normal = N.Vector3.Normalize(N.Vector3.TransformNormal(normal, N.Matrix4x4.Transpose(w))) };
 			}
 			return hit.distance <= maxDistance;
 		}
