@@ -119,7 +119,7 @@ public class Player : MonoBehaviour
             RaycastHit hit = new RaycastHit();
             // The two probe rays start at the player's position shifted by plus and minus this
             // offset. Both must hit within 0.3 units to start a wall hug.
-            var offset = new Vector3(MoveDir.z, MoveDir.y, MoveDir.x) * 0.02f;
+            var offset = new Vector3(MoveDir.z, MoveDir.y, -MoveDir.x) * 0.02f;
             if (Physics.Raycast(new Ray(transform.position - offset, MoveDir.normalized), out hit, 0.3f))
             {
                 if (Physics.Raycast(new Ray(transform.position + offset, MoveDir.normalized), out hit, 0.3f))
