@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class Player : MonoBehaviour
@@ -57,7 +55,7 @@ public class Player : MonoBehaviour
 
     private float FallSpeed;
 
-    private object ShootComponents;
+    private Component[] ShootComponents;
 
     private float ShootTimeout;
 
@@ -81,8 +79,8 @@ public class Player : MonoBehaviour
     public virtual void SetShootMode(bool shoot)
     {
         // ShootComponents is only set in Start; calling this earlier enumerates null and throws.
-        foreach (Component i in (IEnumerable)ShootComponents)
-            (i as Component).gameObject.SetActive(shoot);
+        foreach (Component i in ShootComponents)
+            i.gameObject.SetActive(shoot);
     }
 
     public virtual void Start()
@@ -144,7 +142,7 @@ public class Player : MonoBehaviour
         SubAnim["assaultRifle_fire"].enabled = false;
         SubAnim["assaultRifle_hold"].enabled = false;
         Health = 0f;
-        ((Collider)((CharacterController)GetComponent(typeof(CharacterController)))).enabled = false;
+        ((CharacterController)GetComponent(typeof(CharacterController))).enabled = false;
     }
 
     public virtual void BulletHit()
@@ -271,7 +269,7 @@ public class Player : MonoBehaviour
 
                 // Turns at most 2π radians per second, one full turn. A max magnitude delta of 0
                 // keeps the length at 1.
-                Direction = Vector3.RotateTowards(Direction, MoveDir.normalized, Time.deltaTime * (float)Math.PI * 2f, 0f);
+                Direction = Vector3.RotateTowards(Direction, MoveDir.normalized, Time.deltaTime * Mathf.PI * 2f, 0f);
                 Rotation = Quaternion.LookRotation(Direction);
                 delta += tmp;
                 if (!OnGround)
@@ -343,7 +341,7 @@ public class Player : MonoBehaviour
             }
             else if (State == EPlayerState.Shooting)
             {
-                Direction = Vector3.RotateTowards(Direction, MoveDir.normalized, Time.deltaTime * (float)Math.PI * 2f, 0f);
+                Direction = Vector3.RotateTowards(Direction, MoveDir.normalized, Time.deltaTime * Mathf.PI * 2f, 0f);
                 Rotation = Quaternion.LookRotation(Direction);
                 delta += new Vector3(0f, -6, 0f);
                 // The shoot components switch on once the 0.1 s set on entering Shooting runs out.
@@ -371,7 +369,7 @@ public class Player : MonoBehaviour
         }
 
         // delta holds velocities in units per second; it is scaled to this frame here.
-        CharCtrl.Move((delta * Time.deltaTime));
+        CharCtrl.Move(delta * Time.deltaTime);
         // Read after Move, so the states above see last frame's ground contact.
         OnGround = CharCtrl.isGrounded;
         // Turns the visible model toward Rotation at up to 1000 degrees per second.
@@ -400,7 +398,7 @@ public class Player : MonoBehaviour
         if (!(AlertTimeout <= 0))
         {
             // Alpha pulses between 0.6 and 1.0 once per second.
-            GUI.color = new Color(0.8f, 0.2f, 0.0f, Mathf.Sin(Time.time * (float)Math.PI * 2f) * 0.2f + 0.8f);
+            GUI.color = new Color(0.8f, 0.2f, 0.0f, Mathf.Sin(Time.time * Mathf.PI * 2f) * 0.2f + 0.8f);
             AlertGUIStyle.fontSize = fontSize;
             AlertGUIStyle.normal.textColor = GUI.color;
             // The box is 3 font sizes wide at the top right. On a 1920×1080 screen: font 108,
