@@ -222,8 +222,7 @@ public class Player : MonoBehaviour
                     SubAnim.CrossFade("run", 0.2f);
                     break;
                 }
-                bool standHandled = CommonStandRunChecks();
-                if (standHandled)
+                if (CommonStandRunChecks())
                 {
                     break;
                 }
@@ -257,8 +256,8 @@ public class Player : MonoBehaviour
                 // Full input moves along the smoothed Direction; partial input uses raw MoveDir.
                 // Half input gives 0.5 × 4 = 2 (run animation), but walking gives 0.5 × 1.5 = 0.75
                 // (walk). With walk held, speed never reaches 2.
-                Vector3 tmp = ((MoveDir.magnitude >= 0.9f) ? Direction : MoveDir) * ((!I_Walk) ? 4f : 1.5f);
-                if (!(tmp.magnitude >= 2f))
+                Vector3 runVelocity = ((MoveDir.magnitude >= 0.9f) ? Direction : MoveDir) * ((!I_Walk) ? 4f : 1.5f);
+                if (!(runVelocity.magnitude >= 2f))
                 {
                     SubAnim.CrossFade("walk", 0.2f);
                 }
@@ -271,7 +270,7 @@ public class Player : MonoBehaviour
                 // keeps the length at 1.
                 Direction = Vector3.RotateTowards(Direction, MoveDir.normalized, Time.deltaTime * Mathf.PI * 2f, 0f);
                 Rotation = Quaternion.LookRotation(Direction);
-                delta += tmp;
+                delta += runVelocity;
                 if (!OnGround)
                 {
                     State = EPlayerState.Falling;
@@ -286,8 +285,7 @@ public class Player : MonoBehaviour
                     break;
                 }
 
-                bool runHandled = CommonStandRunChecks();
-                if (runHandled)
+                if (CommonStandRunChecks())
                 {
                     break;
                 }
