@@ -196,7 +196,7 @@ public class Player : MonoBehaviour
             }
         }
 
-        Vector3 delta = new Vector3(0f, 0f, 0f);
+        Vector3 delta = Vector3.zero;
         if (!(HitTimeout <= 0))
         {
             HitTimeout -= Time.deltaTime;
@@ -402,7 +402,7 @@ public class Player : MonoBehaviour
             // The box is 3 font sizes wide at the top right. On a 1920×1080 screen: font 108,
             // padding 21, width 303.
             GUI.Label(new Rect(scrWidth - fontSize * 3, padding, fontSize * 3 - padding, fontSize), "ALERT", AlertGUIStyle);
-            GUI.color = new Color(1f, 1f, 1f);
+            GUI.color = Color.white;
         }
     }
 

@@ -31,7 +31,7 @@ public class PlayerInputCamera : MonoBehaviour
 		{
 			// While wall hugging the camera sits 2 units out along the wall direction and 1 unit
 			// up, closer than the default 4 up and 4 back.
-			camRayVector = WallHugDir * 2f + new Vector3(0, 1, 0);
+			camRayVector = WallHugDir * 2f + Vector3.up;
 			camHeight = 2;
 		}
 		
@@ -42,7 +42,7 @@ public class PlayerInputCamera : MonoBehaviour
 			//if nothing above, raise cam
 			
 			bool blocked =
-				Physics.Raycast(camRayPos, new Vector3(0, 1, 0), camHeight);
+				Physics.Raycast(camRayPos, Vector3.up, camHeight);
 			
 			// Pulls the offset toward the hit point; a hit at half the ray length gives a factor
 			// of 0.5, plus 0.5 more when something is overhead, so the camera is drawn further in

@@ -73,6 +73,6 @@ public class Trigger : MonoBehaviour
 		// Drawn in local space so the gizmo lines up with the cube tested by PointInTrigger.
 		Gizmos.matrix = transform.localToWorldMatrix;
 
-		Gizmos.DrawWireCube(new Vector3(0.0f,0.0f,0.0f), new Vector3(1.0f,1.0f,1.0f));
+		Gizmos.DrawWireCube(Vector3.zero, new Vector3(1.0f,1.0f,1.0f));
 	}
 }
