@@ -144,17 +144,15 @@ public class PlayerInputCamera : MonoBehaviour
 		// Using the smaller screen side keeps the text the same proportion in portrait and
 		// landscape.
 		int sh = Mathf.Min(w, h);
-		int sizeX = sh / 10;
-		int sizeY = sh / 50;
-		int offset = sh / 200;
+		int fontSize = sh / 10;
 		
 		if (PlayerCmpt.Health <= 0)
 		{
 			// Alpha pulses between 0.6 and 1.0 once per second.
 			GUI.color = new Color(0.8f, 0.2f, 0, Mathf.Sin(Time.time * Mathf.PI * 2f) * 0.2f + 0.8f);
-			PlayerCmpt.AlertGUIStyle.fontSize = sizeX;
+			PlayerCmpt.AlertGUIStyle.fontSize = fontSize;
 			PlayerCmpt.AlertGUIStyle.normal.textColor = GUI.color;
-			GUI.Label(new Rect(sizeX, sizeX, w - sizeX * 2, h - sizeX * 2), "Press Enter to restart", PlayerCmpt.AlertGUIStyle);
+			GUI.Label(new Rect(fontSize, fontSize, w - fontSize * 2, h - fontSize * 2), "Press Enter to restart", PlayerCmpt.AlertGUIStyle);
 			
 			GUI.color = Color.white;
 		}
